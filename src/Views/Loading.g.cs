@@ -1,0 +1,63 @@
+#pragma warning disable 1591
+
+namespace Evravel.Views {
+    using System;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Controls;
+    using System.Windows.Ink;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Effects;
+    using System.Windows.Media.Media3D;
+    using System.Windows.Media.TextFormatting;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+    public partial class Loading : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+        
+        
+        #line 12 "..\..\..\..\Views\Loading.xaml"
+        internal System.Windows.Controls.ProgressBar ContentsLoadProgressBar;
+        
+        #line default
+        #line hidden
+        
+        private bool _contentLoaded;
+        
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Evravel;component/views/loading.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\..\Views\Loading.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.ContentsLoadProgressBar = ((System.Windows.Controls.ProgressBar)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591
