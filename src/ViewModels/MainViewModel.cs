@@ -945,6 +945,7 @@ namespace Evravel.ViewModels
             {
                 if(Servers.Count.Equals(0))
                 {
+                    StartFindServerCompleted = true;
                     ServerRefresh = false;
 
                     cvm.Progressbar.Visibility = Visibility.Hidden;

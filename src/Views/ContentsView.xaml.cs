@@ -705,7 +705,7 @@ namespace Evravel.Views
                     else
                     {
                         string strTheWMPlayerPathToPlay = "dlna-playsingle://" + playListItem.LibraryContainer.UniqueDeviceName.ToString() + "?sid=urn:upnp-org:serviceId:ContentDirectory"
-                                                                    + "&" + "iid=" + playListItem.LibraryContainer.Id.ToString() + "&WMQ=1" + "&HMEExt=." + strExt + "wtv"
+                                                                    + "&" + "iid=" + playListItem.LibraryContainer.Id.ToString() + "&WMQ=1" + "&HMEExt=." + strExt
                                                                     + "&WMHMETitle==";
 
                         System.Diagnostics.Process.Start("wmplayer", "\"" + strTheWMPlayerPathToPlay + "\"");

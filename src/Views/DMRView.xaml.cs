@@ -446,7 +446,6 @@ namespace Evravel.Views
                     case Key.Enter:
                         if (dmrViewModel.CurrentDmr.CurrentPlayItemIndex != ((ListView)sender).SelectedIndex)
                         {
-                            dmrViewModel.CurrentDmr.CurrentPlayItemIndex = ((ListView)sender).SelectedIndex;
                             dmrViewModel.SelectedItemChange(dmrViewModel.CurrentDmr);
                             dmrViewModel.DmrMouseLeftButtonDown = false;
                             break;

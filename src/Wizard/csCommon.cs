@@ -36,10 +36,10 @@ namespace Evravel.Wizard
 		public UIElement[] WIZARD_SUBPAGE_DMR = { new ucWizSubPage_DMR_3(), new ucWizSubPage_DMR_4() };
 		// Started from the Options dialog the wizard never reaches WIZARD_MAINPAGE[3], so the
 		// _SELECT lists end with that closing page themselves.
-		public UIElement[] WIZARD_SUBPAGE_ST_CREATE = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_5(), new ucWizSubPage_ST_7(), new ucWizSubPage_ST_9() };
-		public UIElement[] WIZARD_SUBPAGE_ST_CREATE_SELECT = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_5(), new ucWizSubPage_ST_7(), new ucWizSubPage_ST_9(), new ucWizSubPage_ST_10() };
-		public UIElement[] WIZARD_SUBPAGE_ST_JOIN = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_11() };
-		public UIElement[] WIZARD_SUBPAGE_ST_JOIN_SELECT = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_11(), new ucWizSubPage_ST_10() };
+		public UIElement[] WIZARD_SUBPAGE_ST_JOIN = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_5(), new ucWizSubPage_ST_7(), new ucWizSubPage_ST_9() };
+		public UIElement[] WIZARD_SUBPAGE_ST_JOIN_SELECT = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_5(), new ucWizSubPage_ST_7(), new ucWizSubPage_ST_9(), new ucWizSubPage_ST_10() };
+		public UIElement[] WIZARD_SUBPAGE_ST_CREATE = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_11() };
+		public UIElement[] WIZARD_SUBPAGE_ST_CREATE_SELECT = { new ucWizSubPage_ST_2(), new ucWizSubPage_ST_11(), new ucWizSubPage_ST_10() };
 
 		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
 		private static extern IntPtr FindWindow(string className, string windowName);
