@@ -33,8 +33,7 @@ namespace Evravel.Tests
             if (listener == null)
                 return;
             subtitles.StopSubtitles();
-            // A last request wakes the listener so that it sees the stop.
-            Exchange(new Request { Type = RequestType.Ping, FromAddress = "127.0.0.1" });
+            // The listener sees the stop when its receive gives up (5 s).
             Assert.True(listener.Wait(10000));
         }
 
