@@ -1,7 +1,8 @@
 /*
  * Stand-in for the DMCStack library (namespaces DMCStack.MediaServer, .MediaServerAggregation,
  * .Formats): media servers are the Server entries of devices.xml, and a server's library is the
- * media files under its Folder.
+ * media files under its Folder. Each server serves its items over HTTP on its address and Port,
+ * at the addresses ResolutionSelector gives out.
  */
 using System;
 using System.Collections.Generic;
@@ -9,10 +10,12 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using DMCStack.Common;
+using DMCStack.Formats;
 using DMCStack.MediaServer;
 using DMCStack.Utils;
 
@@ -58,12 +61,15 @@ namespace DMCStack.MediaServer
             UniqueDeviceName = (string)e.Attribute("UniqueDeviceName") ?? "";
             IPAddress = IPAddress.Parse((string)e.Attribute("IPAddress"));
             Folder = Path.Combine(Devices.BaseDirectory, (string)e.Attribute("Folder"));
+            Port = (int?)e.Attribute("Port") ?? 80;
+            ItemServer.Start(this);
         }
 
         public string Name { get; private set; }
         public string UniqueDeviceName { get; private set; }
         public IPAddress IPAddress { get; private set; }
         internal string Folder { get; private set; }
+        internal int Port { get; private set; }
 
         /// <summary>True while the server is in the devices file and its folder exists.</summary>
         public bool IsValid()
@@ -352,11 +358,93 @@ namespace DMCStack.Formats
 
     public class ResolutionSelector
     {
-        /// <summary>The item's address on its server: http://server-address/item-id.</summary>
+        /// <summary>The item's address on its server: http://server-address:port/item-id.</summary>
         public Resolution GetNativeResolution(PlayListItem item)
         {
             LibraryContainer c = item.LibraryContainer;
-            return new Resolution(new Uri("http://" + c.Server.IPAddress + "/" + string.Join("/", c.Id.Split('/').Select(Uri.EscapeDataString))));
+            return new Resolution(new Uri("http://" + c.Server.IPAddress + ":" + c.Server.Port + "/" + string.Join("/", c.Id.Split('/').Select(Uri.EscapeDataString))));
+        }
+    }
+
+    /// <summary>
+    /// Answers HTTP GET of an item's address with the item's file and its Type as content type, and
+    /// anything else with 404. One listener a server, on its address and Port, from the first time it is seen.
+    /// </summary>
+    internal static class ItemServer
+    {
+        private static readonly Dictionary<string, Server> servers = new Dictionary<string, Server>();
+
+        internal static void Start(Server server)
+        {
+            lock (servers)
+            {
+                bool started = servers.ContainsKey(server.UniqueDeviceName);
+                servers[server.UniqueDeviceName] = server;
+                if (started)
+                    return;
+            }
+            try
+            {
+                TcpListener listener = new TcpListener(server.IPAddress, server.Port);
+                listener.Start();
+                new Thread(() =>
+                {
+                    while (true)
+                    {
+                        TcpClient client = listener.AcceptTcpClient();
+                        ThreadPool.QueueUserWorkItem(_ => Answer(client, server.UniqueDeviceName));
+                    }
+                }) { IsBackground = true }.Start();
+            }
+            catch (Exception ex)
+            {
+                FileLogger.Instance.Log(LogLevel.Error, ex);
+            }
+        }
+
+        private static void Answer(TcpClient client, string udn)
+        {
+            try
+            {
+                using (client)
+                {
+                    NetworkStream stream = client.GetStream();
+                    StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                    string[] request = (reader.ReadLine() ?? "").Split(' ');
+                    while (!string.IsNullOrEmpty(reader.ReadLine()))
+                        continue;
+                    Server server;
+                    lock (servers)
+                        server = servers[udn];
+                    LibraryContainer item = request.Length == 3 && request[0] == "GET" && server.IsValid() ? Find(server, request[1]) : null;
+                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + (item == null ? "404 Not Found\r\nContent-Length: 0"
+                        : "200 OK\r\nContent-Type: " + item.Type + "\r\nContent-Length: " + item.Lsize) + "\r\nConnection: close\r\n\r\n");
+                    stream.Write(head, 0, head.Length);
+                    if (item != null)
+                        using (FileStream file = File.OpenRead(item.FilePath))
+                            file.CopyTo(stream);
+                }
+            }
+            catch (Exception ex)
+            {
+                FileLogger.Instance.Log(LogLevel.Warning, "HTTP: {0}", ex.Message);
+            }
+        }
+
+        // The media file under the server's folder that the address's path names, or null.
+        private static LibraryContainer Find(Server server, string target)
+        {
+            try
+            {
+                string id = string.Join("/", target.Split('?')[0].TrimStart('/').Split('/').Select(Uri.UnescapeDataString));
+                string folder = Path.GetFullPath(server.Folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                string path = Path.GetFullPath(new LibraryContainer(server, id).FilePath);
+                return path.StartsWith(folder, StringComparison.Ordinal) && File.Exists(path) ? MediaServerAggregation.MediaFile.Read(server, id) : null;
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
         }
     }
 }
