@@ -441,7 +441,7 @@ namespace DMCStack.Formats
                 string path = Path.GetFullPath(new LibraryContainer(server, id).FilePath);
                 return path.StartsWith(folder, StringComparison.Ordinal) && File.Exists(path) ? MediaServerAggregation.MediaFile.Read(server, id) : null;
             }
-            catch (ArgumentException)
+            catch (Exception) // a path Windows does not accept names no item either
             {
                 return null;
             }
