@@ -56,6 +56,11 @@ namespace Evravel
 
         public void CloseDelegate()
         {
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new WindowClose(CloseDelegate));
+                return;
+            }
             try
             {
                 Daemon.isBackWindowCloseEvent.Set();
@@ -167,7 +172,7 @@ namespace Evravel
         {
             if (createLibraryXmlRunner != null)
             {
-                if (createLibraryXmlRunner.IsAlive)
+                if (createLibraryXmlRunner.IsAlive && createLibraryXmlRunner != Thread.CurrentThread)
                 {
                     createLibraryXmlRunner.Abort();
                 }
@@ -272,7 +277,7 @@ namespace Evravel
                     serverCount = 0;
                     lock (Servers)
                     {
-
+                        ServerList = new string[Servers.Count];
                         foreach (var s in Servers)
                         {
                             ServerList[serverCount] = s.UniqueDeviceName;
@@ -289,6 +294,7 @@ namespace Evravel
                         Daemon d = new Daemon();
                         d.ProcessStart();
                         CloseDelegate();
+                        return;
                     }
                     else
                     {
@@ -346,6 +352,7 @@ namespace Evravel
         protected override void OnClosed(EventArgs e)
         {
             TimerStateus = false;
+            NetworkChange.NetworkAvailabilityChanged -= new NetworkAvailabilityChangedEventHandler(NetworkAvailabilityChanged_callback);
             FileLogger.Instance.Log(LogLevel.Info, "[Aggregaton Window OnClosed]");
             base.OnClosed(e);
         }

@@ -42,11 +42,12 @@ namespace Evravel
 
                 Evravel.ViewUtils.Daemon.Instance.SetStringValue0();
 
-                // Shutdown only asks the application to end, so the rest of the constructor still
-                // runs.
+                // Shutdown only asks the application to end, so the constructor returns at once
+                // rather than start the helper or the wizard.
                 if (!Evravel.ViewUtils.Daemon.Req_MainShowing)
                 {
                     Application.Current.Shutdown();
+                    return;
                 }
 
                 Evravel.ViewUtils.Daemon daemon = new Evravel.ViewUtils.Daemon();
@@ -100,8 +101,10 @@ namespace Evravel
                 RegistryKey reg = Registry.CurrentUser;
                 // OpenSubKey gives null for a missing key and GetValue gives null for a missing
                 // value; either makes the next call throw, which the catch turns into false.
-                reg = reg.OpenSubKey("Software\\GALRALIO\\SELSALIO Media EvraVel\\Parameters");
-                IsSuccessState = reg.GetValue("OnceWizardRun").ToString();
+                using (reg = reg.OpenSubKey("Software\\GALRALIO\\SELSALIO Media EvraVel\\Parameters"))
+                {
+                    IsSuccessState = reg.GetValue("OnceWizardRun").ToString();
+                }
 
                 // Only the string "1" counts as set.
                 if (IsSuccessState != null && IsSuccessState == "1")
@@ -122,8 +125,10 @@ namespace Evravel
                 RegistryKey reg = Registry.CurrentUser;
                 // Opens the key for writing. A missing key gives null, the SetValue call then
                 // throws, the catch ignores it, and the flag is not written.
-                reg = reg.OpenSubKey("Software\\GALRALIO\\SELSALIO Media EvraVel\\Parameters", true);
-                reg.SetValue("OnceWizardRun", "0", RegistryValueKind.String);
+                using (reg = reg.OpenSubKey("Software\\GALRALIO\\SELSALIO Media EvraVel\\Parameters", true))
+                {
+                    reg.SetValue("OnceWizardRun", "0", RegistryValueKind.String);
+                }
             }
             catch (Exception)
             {
@@ -139,14 +144,20 @@ namespace Evravel
             SetPosition();
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(SystemEvents_DisplaySettingsChanged);
+            base.OnClosed(e);
+        }
+
         private void SetPosition()
         {
-            // Centres within the work area size. For example, a 1920 by 1040 work area and a
+            // Centres within the work area. For example, a 1920 by 1040 work area at 0,0 and a
             // window 600 wide and 422 high give Left 660 and Top 309.
             Rect area = SystemParameters.WorkArea;
 
-            this.Left = (area.Width - this.Width) / 2;
-            this.Top = (area.Height - this.Height) / 2;
+            this.Left = area.Left + (area.Width - this.Width) / 2;
+            this.Top = area.Top + (area.Height - this.Height) / 2;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)

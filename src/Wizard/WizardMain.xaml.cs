@@ -245,10 +245,12 @@ namespace Evravel.Wizard
 			try
 			{
 				RegistryKey hklmWPAD = Registry.CurrentUser;
-				hklmWPAD = hklmWPAD.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", RegistryKeyPermissionCheck.ReadSubTree);
-				if (hklmWPAD != null)
+				using (hklmWPAD = hklmWPAD.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", RegistryKeyPermissionCheck.ReadSubTree))
 				{
-					strNetwork = hklmWPAD.GetValue("WpadLastNetwork").ToString();
+					if (hklmWPAD != null)
+					{
+						strNetwork = hklmWPAD.GetValue("WpadLastNetwork").ToString();
+					}
 				}
 			}
 			catch (Exception) { }
@@ -791,10 +793,11 @@ namespace Evravel.Wizard
 			try
 			{
 				RegistryKey hkml = Registry.CurrentUser;
-				RegistryKey hklmSCDL = hkml.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true);
-
-				colorValue = "0";
-				hklmSCDL.SetValue("OnceWizardRun", colorValue, RegistryValueKind.String);
+				using (RegistryKey hklmSCDL = hkml.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true))
+				{
+					colorValue = "0";
+					hklmSCDL.SetValue("OnceWizardRun", colorValue, RegistryValueKind.String);
+				}
 			}
 			catch (Exception) { }
 		}

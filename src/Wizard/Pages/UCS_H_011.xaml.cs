@@ -25,14 +25,16 @@ namespace Evravel.Wizard.Pages
         void btnNetworkAndSherePop_Click(object sender, RoutedEventArgs e)
         {
             Logger.Log(LogLevel.Info, "Wizard: NetworkAndSharingCenter Button Click(ucWizSubPage_ST_5)");
-            Process proc = new Process();
-            // control.exe from the system folder, run with /name
-            // Microsoft.NetworkAndSharingCenter, opens that Control Panel item; Start does not
-            // wait for it to finish.
-            proc.StartInfo.FileName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + @"\control.exe";
-            proc.StartInfo.Arguments = "/name Microsoft.NetworkAndSharingCenter";
-            proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            proc.Start();
+            using (Process proc = new Process())
+            {
+                // control.exe from the system folder, run with /name
+                // Microsoft.NetworkAndSharingCenter, opens that Control Panel item; Start does not
+                // wait for it to finish.
+                proc.StartInfo.FileName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + @"\control.exe";
+                proc.StartInfo.Arguments = "/name Microsoft.NetworkAndSharingCenter";
+                proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                proc.Start();
+            }
             Logger.Log(LogLevel.Info, "Wizard: NetworkAndSharingCenter Shown(ucWizSubPage_ST_5)");
             csCommon.ToTopWindow(csCommon.WINDOWKIND.NETWORKCENTER);
         }

@@ -28,13 +28,15 @@ namespace Evravel.Wizard.Pages
         void btnNetworkAndSherePop_Click(object sender, RoutedEventArgs e)
         {
             Logger.Log(LogLevel.Info, "Wizard: NetworkAndSharingCenter Button Click(ucWizSubPage_ST_11)");
-            Process proc = new Process();
-            // The hidden window style applies only to control.exe's own window; the Control Panel
-            // item it opens still appears.
-            proc.StartInfo.FileName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + @"\control.exe";
-            proc.StartInfo.Arguments = "/name Microsoft.NetworkAndSharingCenter";
-            proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            proc.Start();
+            using (Process proc = new Process())
+            {
+                // The hidden window style applies only to control.exe's own window; the Control Panel
+                // item it opens still appears.
+                proc.StartInfo.FileName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + @"\control.exe";
+                proc.StartInfo.Arguments = "/name Microsoft.NetworkAndSharingCenter";
+                proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                proc.Start();
+            }
             Logger.Log(LogLevel.Info, "Wizard: NetworkAndSharingCenter Shown(ucWizSubPage_ST_11)");
             csCommon.ToTopWindow(csCommon.WINDOWKIND.NETWORKCENTER);
         }
