@@ -543,7 +543,7 @@ namespace Evravel.Models
                             OnPropertyChanged("Volume");
                             break;
                         case "Mute":
-                            Mute = (int.Parse(value) == 1) ? true : false;
+                            Mute = (value == "1" || "true".Equals(value, StringComparison.OrdinalIgnoreCase)) ? true : false;
                             break;
                         case "TransportState":
                             switch (value.ToUpperInvariant())
@@ -612,7 +612,8 @@ namespace Evravel.Models
                                     OnPropertyChanged("Volume");
                                     _mute = PlayControlModel.GetMute();
                                     OnPropertyChanged("Mute");
-                                    currentState = PlayState.Stopped;
+                                    PlayState stoppedFrom = currentState;
+                                    CurrentState = PlayState.Stopped;
                                     if (NO_MEDIA_OVERLAP)
                                     {
                                         NO_MEDIA_OVERLAP = false;
@@ -632,7 +633,7 @@ namespace Evravel.Models
                                         }
                                         // If the item duration is the same as the item position then assume track is completed and move to next track
                                         if ((CurrentPlayItem.LibraryContainer.IsVideoItem || CurrentPlayItem.LibraryContainer.IsMusicItem)
-                                            && CurrentState == PlayState.Playing)
+                                            && stoppedFrom == PlayState.Playing)
                                         {
                                             if (CurrentPlayItem.LibraryContainer.IsVideoItem)
                                             {

@@ -537,7 +537,7 @@ namespace Evravel.ViewModels
                         }
                         else
                         {
-                            foreach (PlayListItem item in _queueListBox.Items)
+                            foreach (PlayListItem item in new object[] { _queueListBox.Items[ii] })
                             {
                                 if (item == _queueListBox.Items[index])
                                 {
@@ -982,7 +982,7 @@ namespace Evravel.ViewModels
                     dmr.PlayControlModel.StopAction();
                     logger.LogMessage("Robin", "Action :QueuelistDropToPlaylist(StopAction>End) ", dmr.CurrentState.ToString());
                     dmr.QueueList.Clear();
-                    CurrentDmr.RepeatState = RepeatPlayState.Normal;
+                    dmr.RepeatState = RepeatPlayState.Normal;
                     DmrMouseLeftButtonDown = false;
                 }
             }
@@ -1016,6 +1016,12 @@ namespace Evravel.ViewModels
                                 dmr.PlayControlModel.PlayPhoto();
                                 logger.LogMessage("Robin", "Action :QueuelistDropToPlaylist(PlayAsync>End) ", dmr.CurrentState.ToString());
                             }
+                            else if (index <= dmr.CurrentPlayItemIndex)
+                            {
+                                dmr.CurrentPlayItemIndex++;
+                                dmr.CurrentPosition.SeekPosition += dmr.PlayControlModel.CurrentPosition_SeekPosition;
+                            }
+                            index++;
                             System.Windows.Forms.Application.DoEvents();
                         }
                         for (int i = 0; i < dmr.QueueList.Count; i++)

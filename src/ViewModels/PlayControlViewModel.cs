@@ -179,6 +179,8 @@ namespace Evravel.ViewModels
                                         MoveNextContent();
                                     }
                                 }
+                                RemovePlay = string.Empty;
+                                return;
                             }
 
                             if (_dmr.CurrentPlayItem.LibraryContainer.IsPhotoItem)
@@ -298,6 +300,7 @@ namespace Evravel.ViewModels
                                     this.CurrentContentTitle = _dmr.QueueList[_dmr.CurrentPlayItemIndex].LibraryContainer.Title; 
                                     this.CurrentContentDurationTime = _dmr.QueueList[_dmr.CurrentPlayItemIndex].LibraryContainer.Duration; 
 
+                                    _dmr.CurrentPosition.SeekPosition -= CurrentPosition_SeekPosition;
                                     _dmr.CurrentPosition.SeekPosition += CurrentPosition_SeekPosition;
                                     _dmr.CurrentState = PlayState.Transitioning;
                                 }
@@ -463,7 +466,7 @@ namespace Evravel.ViewModels
             {
                 if (_dmr != null)
                 {
-                    if (_dmr.Renderer.GetMute().Value)
+                    if (_dmr.Renderer.GetMute() ?? MuteState)
                     {
                         MuteState = false;
                         _dmr.Renderer.SetMute(false);
@@ -1807,13 +1810,13 @@ namespace Evravel.ViewModels
                     {
                         _durationTime = TimeSpan.Parse(_currentContentDurationTime);
                     }
-
-                    OnPropertyChanged("CurrentContentDurationTime");
                 }
                 catch (System.FormatException)
                 {
                     // video bad delete happen this error
                 }
+
+                OnPropertyChanged("CurrentContentDurationTime");
             }
         }
         //for TextBlock_RightProperty with Binding

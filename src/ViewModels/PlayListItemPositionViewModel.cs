@@ -104,7 +104,7 @@ namespace Evravel.ViewModels
 
         private void CalculatePosition()
         {
-            if (Duration == TimeSpan.MinValue && Position == TimeSpan.MinValue)
+            if (Duration == TimeSpan.Zero)
             {
                 _position = 0;
                 return;

@@ -444,7 +444,7 @@ namespace Evravel.Views
                         dmrViewModel.OnPlaylistItemRemoveKey();
                         break;
                     case Key.Enter:
-                        if (dmrViewModel.CurrentDmr.CurrentPlayItemIndex != ((ListView)sender).SelectedIndex)
+                        if (((ListView)sender).SelectedIndex >= 0 && dmrViewModel.CurrentDmr.CurrentPlayItemIndex != ((ListView)sender).SelectedIndex)
                         {
                             dmrViewModel.SelectedItemChange(dmrViewModel.CurrentDmr);
                             dmrViewModel.DmrMouseLeftButtonDown = false;

@@ -47,8 +47,8 @@ namespace Evravel.Views {
         private void Slider_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             PlayControlViewModel viewModel = this.DataContext as PlayControlViewModel;
             if (viewModel != null) {
-                // A photo item returns before the flag is set or tracking is suspended.
-                if (viewModel.Dmr.CurrentPlayItem.LibraryContainer.IsPhotoItem) {
+                // No item or a photo item returns before the flag is set or tracking is suspended.
+                if (ReferenceEquals(viewModel.Dmr.CurrentPlayItem, null) || viewModel.Dmr.CurrentPlayItem.LibraryContainer.IsPhotoItem) {
                     return;
                 }
                 viewModel.DisableTrackPositionUpdates(true);
