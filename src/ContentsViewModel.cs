@@ -870,7 +870,6 @@ namespace Evravel
             LibraryContainer item = e.Item as LibraryContainer;
             if (item != null)
             {
-                System.Windows.Forms.Application.DoEvents();
                 if (this.StringContains(item.Title))
                 {
                     e.Accepted = true;
@@ -1206,7 +1205,10 @@ namespace Evravel
                 do
                 {
                     LibraryContainer current = this.ContentCollectionView.View.CurrentItem as LibraryContainer;
-                    this.HitResultList.Add(current);
+                    if (current != null)
+                    {
+                        this.HitResultList.Add(current);
+                    }
                 }
                 while (this.ContentCollectionView.View.MoveCurrentToNext());
             }

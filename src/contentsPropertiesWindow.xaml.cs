@@ -58,9 +58,9 @@ namespace Evravel
             // The markup gives no Height, so it is taken from the grid's laid-out height, which
             // grows with the number of rows added in the constructor.
             this.Height = properties.ActualHeight;
-            // Centers on the primary screen's full bounds, not its working area; a 1920x1080
-            // screen and the 240-wide window give Left = (1920 - 240) / 2 = 840.
-            System.Drawing.Size size = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size;
+            // Centers on the primary screen's full bounds in device-independent units, not its
+            // working area; a 1920x1080 screen and the 240-wide window give Left = (1920 - 240) / 2 = 840.
+            Size size = new Size(SystemParameters.PrimaryScreenWidth, SystemParameters.PrimaryScreenHeight);
             this.Left = (size.Width - this.Width) / 2;
             this.Top = (size.Height - this.Height) / 2;
         }

@@ -207,6 +207,7 @@ namespace Evravel.ViewModels {
 				optionView.Dispatcher.Invoke( ShareFolderItemAddCompleat );
 			} catch ( Exception e ) {
 				FileLogger.Instance.Log( LogLevel.Information, e.ToString() );
+				optionView.Dispatcher.Invoke( new DelegateShareFolderItemAddCompleat( this.ShareFolderItemAddCompleat ) );
 			}
 		}
 
@@ -909,6 +910,9 @@ namespace Evravel.ViewModels {
 				reg_sub = reg.OpenSubKey( sUserSID );
 				ret = reg_sub.GetValue( sMac ).ToString();
 			} catch( Exception ) {
+			} finally {
+				if ( reg_sub != null ) reg_sub.Close();
+				if ( reg != null ) reg.Close();
 			}
 
 			if ( ret == "" && Win_SysWOWdir() != "" ) {
@@ -1161,7 +1165,9 @@ namespace Evravel.ViewModels {
 				#region 공유폴더 설정
 				if ( optionView.IsGetShareFolder ) {
 					SetShareFolder(KnownFolders.VideosLibrary, modifyOptionItem.ShareFolder.MovicShaerFolder );
-					SetShareFolder(KnownFolders.RecordedTVLibrary, modifyOptionItem.ShareFolder.RecordedTVShaerFolder );
+					try {
+						SetShareFolder(KnownFolders.RecordedTVLibrary, modifyOptionItem.ShareFolder.RecordedTVShaerFolder );
+					} catch { }
 					SetShareFolder(KnownFolders.PicturesLibrary, modifyOptionItem.ShareFolder.PhotoShaerFolder );
 					SetShareFolder(KnownFolders.MusicLibrary, modifyOptionItem.ShareFolder.MusicShaerFolder );
 
@@ -1198,8 +1204,6 @@ namespace Evravel.ViewModels {
 						}
 						ss.SetSharing( false );
 
-						OptionViewClose += optionView.OnClose;
-						optionView.Dispatcher.Invoke( System.Windows.Threading.DispatcherPriority.Normal, OptionViewClose );
 						return;
 					}
 					if ( ss.GetSharing() == false )

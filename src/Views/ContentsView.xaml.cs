@@ -40,7 +40,7 @@ namespace Evravel.Views
             }
         }
 
-        private CheckBox gridheaderCheckBox = new CheckBox();
+        private CheckBox gridheaderCheckBox;
 
         public ContentsView()
         {

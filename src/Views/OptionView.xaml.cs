@@ -465,6 +465,7 @@ namespace Evravel.Views
                     // DMR은 시스템 기본 안쪽에 GUID가 포함되어 있음
                     regKey = regKey.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings\\Wpad", false);
                     SNO = regKey.GetValue("WpadLastNetwork");
+                    regKey.Close();
                     regKey = Registry.CurrentUser;
                     regKey = regKey.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences\\DMR\\PreferredNetworks", false);
                     GetValue = regKey.GetValue(SNO.ToString(), "0").ToString();
@@ -472,6 +473,10 @@ namespace Evravel.Views
                 catch (Exception)
                 {
                     GetValue = "0";
+                }
+                finally
+                {
+                    if (regKey != null) regKey.Close();
                 }
 
                 if (GetValue == "1")
@@ -506,6 +511,10 @@ namespace Evravel.Views
                 {
                     GetValue = "0";
                     GetValue2 = "0";
+                }
+                finally
+                {
+                    if (regKey != null) regKey.Close();
                 }
 
                 if ((GetValue == "1") && (GetValue2 == "1") && (hg.IsMember() == true))
