@@ -23,7 +23,7 @@ namespace Evravel.ViewUtils
             if ((index % 2) == 0)
                 return Brushes.White;
             else
-                return "#FFeCeCeC";
+                return new BrushConverter().ConvertFromString("#FFeCeCeC");
         }
 
         /// <summary>

@@ -37,6 +37,12 @@ namespace Evravel.ViewUtils
 
         public event EventHandler CanExecuteChanged;
 
+        private void OnCommandCanExecuteChanged(object sender, EventArgs e)
+        {
+            if (CanExecuteChanged != null)
+                CanExecuteChanged(this, e);
+        }
+
         /// <summary>
         /// Runs whenever Command changes, moving the CanExecuteChanged subscription from the old
         /// command to the new one.
@@ -49,12 +55,12 @@ namespace Evravel.ViewUtils
 
             if (oldCommand != null)
             {
-                oldCommand.CanExecuteChanged -= commandReference.CanExecuteChanged;
+                oldCommand.CanExecuteChanged -= commandReference.OnCommandCanExecuteChanged;
             }
 
             if (newCommand != null)
             {
-                newCommand.CanExecuteChanged += commandReference.CanExecuteChanged;
+                newCommand.CanExecuteChanged += commandReference.OnCommandCanExecuteChanged;
             }
         }
 

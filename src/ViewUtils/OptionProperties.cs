@@ -148,7 +148,7 @@ namespace Evravel.ViewUtils
             return false;
         }
 
-        public short GetOptionIntProperties(string name)
+        public int GetOptionIntProperties(string name)
         {
             try
             {
@@ -159,12 +159,12 @@ namespace Evravel.ViewUtils
 
                 foreach (XElement el in properties)
                 {
-                    // An empty element reads as 1; text that is not a valid Int16 throws into the
+                    // An empty element reads as 1; text that is not a valid Int32 throws into the
                     // catch and falls through to the defaults below.
                     if (el.Value == "")
                         return 1;
 
-                    return Convert.ToInt16(el.Value);
+                    return Convert.ToInt32(el.Value);
                 }
 
             }
@@ -177,7 +177,7 @@ namespace Evravel.ViewUtils
             if (name.Equals("RefreshInterval"))
             {
                 AddOptionElement(name, 10);
-                return 1;
+                return 10;
             }
 
             return 0;
@@ -409,7 +409,7 @@ namespace Evravel.ViewUtils
             set
             {
                 SetOptionProperties("RefreshOn", value);
-                this.OnPropertyChanged("RefreshOn");
+                this.OnPropertyChanged("RefreshOnStatus");
             }
             get
             {
@@ -418,15 +418,15 @@ namespace Evravel.ViewUtils
         }
 
         /// <summary>
-        /// Reads go through GetOptionIntProperties, which converts to Int16, so a stored value
-        /// above 32767 fails conversion and reads as the fallback.
+        /// Reads go through GetOptionIntProperties, which converts to Int32, so every value the
+        /// setter stores reads back.
         /// </summary>
         public int RefreshIntervalVal
         {
             set
             {                
                 SetOptionIntProperties("RefreshInterval", value);
-                this.OnPropertyChanged("RefreshInterval");
+                this.OnPropertyChanged("RefreshIntervalVal");
             }
 
             get
@@ -440,7 +440,7 @@ namespace Evravel.ViewUtils
             set
             {
                 SetOptionProperties("Sound", value);
-                this.OnPropertyChanged("Sound");
+                this.OnPropertyChanged("SoundStatus");
             }
             get
             {

@@ -96,12 +96,14 @@ namespace Evravel.ViewUtils
             Match match = Regex.Match(modelName.ToLower(), "windows media player");
             if (match.Success)
             {
-                return name.Substring(0, Regex.Match(name, " \\(", RegexOptions.RightToLeft).Index);
+                Match paren = Regex.Match(name, " \\(", RegexOptions.RightToLeft);
+                return paren.Success ? name.Substring(0, paren.Index) : name;
             }
             match = Regex.Match(name.ToLower(), "windows media player");
             if (match.Success)
             {
-                return name.Substring(0, Regex.Match(name, " \\(", RegexOptions.RightToLeft).Index);
+                Match paren = Regex.Match(name, " \\(", RegexOptions.RightToLeft);
+                return paren.Success ? name.Substring(0, paren.Index) : name;
             }
             return name;
         }

@@ -268,6 +268,11 @@ namespace Evravel.ViewUtils
             if (request.FileName != null && request.FileName.Contains("\""))
                 return null;
 
+            // Only what a HasSMI answer names: a video with its .smi beside it, as CheckFile finds it.
+            string VideoFile;
+            if (!CheckFile(Path.GetDirectoryName(request.FileName), Path.GetFileNameWithoutExtension(request.FileName), SearchOption.TopDirectoryOnly, out VideoFile) || VideoFile != request.FileName)
+                return null;
+
             Process.Start("wmplayer", "\"" + request.FileName + "\"");
 
             return null;
@@ -297,9 +302,9 @@ namespace Evravel.ViewUtils
         /// <param name="e"></param>
         private void ThreadProc(Object sender, DoWorkEventArgs e)
         {
-            try
+            while(ThreadRun == true)
             {
-                while(ThreadRun == true)
+                try
                 {
                     Request request = Evravel.Subtitle.UdpHelper.ReceiveRequest();
 
@@ -330,9 +335,9 @@ namespace Evravel.ViewUtils
                         }
                     }
                 }
-            }
-            catch
-            {
+                catch
+                {
+                }
             }
         }
         private void IsAliveAsync(IPAddress addr)
@@ -513,7 +518,8 @@ namespace Evravel.ViewUtils
         /// <returns></returns>
         public bool IsEvravelRunning(IPAddress address)
         {
-            return RunStatus.ContainsKey(address) && RunStatus[address];
+            bool running;
+            return RunStatus.TryGetValue(address, out running) && running;
         }
 
         /// <summary>
@@ -570,6 +576,7 @@ namespace Evravel.ViewUtils
 
                 key.SetValue("LocalSAMIFilesEnabled", 1);
                 key.SetValue("ShowCaptions", 1);
+                key.Close();
 
                 return true;
             }
@@ -594,6 +601,7 @@ namespace Evravel.ViewUtils
                 key.SetValue("ShowCaptions", 0);
 
                 key.Flush();
+                key.Close();
                 return true;
             }
             catch
@@ -614,12 +622,14 @@ namespace Evravel.ViewUtils
                 key = key.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", Microsoft.Win32.RegistryKeyPermissionCheck.ReadSubTree);
 
                 object networkGuid = key.GetValue("WpadLastNetwork");
+                key.Close();
 
                 key = Microsoft.Win32.Registry.CurrentUser;
 
                 key = key.CreateSubKey(@"Software\Microsoft\MediaPlayer\Preferences\DMR\PreferredNetworks", Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree);
 
                 key.SetValue(networkGuid.ToString(), 1);
+                key.Close();
 
 
                 key = Microsoft.Win32.Registry.CurrentUser;
@@ -629,6 +639,7 @@ namespace Evravel.ViewUtils
                 key.SetValue("EnableWMPDMR", 1);
 
                 key.Flush();
+                key.Close();
 
                 return true;
               

@@ -39,9 +39,14 @@ namespace Evravel.Tests
                 Assert.Null(option.Element("UserTitle"));
 
                 // What OK saves (OptionViewModel.OnSaveOption) is what the next dialog and the main window read.
+                var changed = new System.Collections.Generic.List<string>();
+                options.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
                 options.SoundStatus = false;
                 options.UserTitleStatus = true;
                 options.Title = "Den";
+                options.RefreshOnStatus = true;
+                options.RefreshIntervalVal = 20;
+                Assert.Equal(new[] { "SoundStatus", "UserTitleStatus", "Title", "RefreshOnStatus", "RefreshIntervalVal" }, changed);
                 OptionProperties again = Own<OptionProperties>();
                 again.OptionXmlFileName = file;
                 again.CreateOptionXmlFile();

@@ -72,7 +72,8 @@ namespace Evravel.Tests
             File.WriteAllText(video, "");
             File.WriteAllText(Path.Combine(share, "Trips", "Holiday.smi"), "");
             File.WriteAllText(Path.Combine(share, "Party.avi"), "");
-            ((List<string>)typeof(Subtitles).GetField("SharedPaths", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(subtitles)).Add(share);
+            List<string> shares = (List<string>)typeof(Subtitles).GetField("SharedPaths", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(subtitles);
+            shares.Add(share);
             try
             {
                 Listen();
@@ -81,6 +82,11 @@ namespace Evravel.Tests
                 Assert.Equal(video, found.File);
                 Assert.Equal(ResponseStatus.NoSMISupport, Exchange(new Request { Type = RequestType.HasSMI, Title = "Party", FromAddress = "127.0.0.1" }).RequestResult);
                 Assert.Equal(ResponseStatus.Error, Exchange(new Request { Type = RequestType.HasSMI, FromAddress = "127.0.0.1" }).RequestResult);
+
+                // A share that cannot be read fails that lookup; the service still answers the next request.
+                shares.Insert(0, Path.Combine(share, "Gone"));
+                Exchange(new Request { Type = RequestType.HasSMI, Title = "Holiday", FromAddress = "127.0.0.1" });
+                Assert.Equal(ResponseStatus.Alive, Exchange(new Request { Type = RequestType.Ping, FromAddress = "127.0.0.1" }).RequestResult);
             }
             finally
             {
