@@ -73,7 +73,7 @@ namespace Evravel.ViewModels
             set
             {
                 LoggingMessageControl.Instance.LogMessage("Option", string.Format("{0} Sharing Change : ", Renderer.DeviceName), value);
-                sharingStatus = !value;
+                sharingStatus = value;
                 OnPropertyChanged("SharingStatus");
             }
         }
