@@ -535,16 +535,9 @@ namespace Evravel.ViewModels
                             playingItemIndex = index - min;
                             break;
                         }
-                        else
+                        else if (_queueListBox.Items[ii] == _queueListBox.Items[index])
                         {
-                            foreach (PlayListItem item in new object[] { _queueListBox.Items[ii] })
-                            {
-                                if (item == _queueListBox.Items[index])
-                                {
-                                    min++;
-                                    break;
-                                }
-                            }
+                            min++;
                         }
                     }
                 }
