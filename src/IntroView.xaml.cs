@@ -40,7 +40,7 @@ namespace Evravel
                     Evravel.ViewUtils.Daemon.isBackWindowCloseEvent.WaitOne();
                 }
 
-                Evravel.ViewUtils.Daemon.Instance.SetStringValue0();
+                Evravel.ViewUtils.Daemon.Instance.ClearMainShowingValue();
 
                 // Shutdown only asks the application to end, so the constructor returns at once
                 // rather than start the helper or the wizard.
@@ -54,7 +54,7 @@ namespace Evravel
                 daemon.ProcessStart();
             }
 
-            Evravel.ViewUtils.Daemon.Instance.SetStringValue0();
+            Evravel.ViewUtils.Daemon.Instance.ClearMainShowingValue();
 
             // The wizard runs when online and the flag reads "1". SetWizardViewed then writes "0",
             // so the wizard does not show again until the flag is set back to "1".

@@ -59,7 +59,7 @@ namespace Evravel.ViewUtils
             }
         }
 
-        public void SetStringValue0()
+        public void ClearMainShowingValue()
         {
             SetStringValue("0");
         }

@@ -46,11 +46,11 @@ namespace Evravel.Tests
         [Fact]
         public void SecondStartDuringBackgroundRunHandsOverToTheIntro()
         {
-            Daemon.Instance.SetStringValue0();
+            Daemon.Instance.ClearMainShowingValue();
             Assert.False(Daemon.Req_MainShowing);
 
             Daemon.SetStringValue("1");
-            Daemon.Instance.SetStringValue0();
+            Daemon.Instance.ClearMainShowingValue();
 
             Assert.True(Daemon.Req_MainShowing);
         }
