@@ -13,7 +13,7 @@ namespace Shell32
 	]
     public interface Folder
     {
-        		[DispId(1610743813)]
+        		[DispId(0x60020005)]
         		[return: MarshalAs(UnmanagedType.Interface)]
         		FolderItem ParseName([In, MarshalAs(UnmanagedType.BStr)] string bName);
 
