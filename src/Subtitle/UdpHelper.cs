@@ -155,8 +155,8 @@ namespace Evravel.Subtitle
         public static IPAddress GetLocalAddress()
         {
             IPAddress localAddress = null;
-            var heserver = Dns.GetHostAddresses(Dns.GetHostName());
-            foreach (var ipaddress in heserver)
+            var hostAddresses = Dns.GetHostAddresses(Dns.GetHostName());
+            foreach (var ipaddress in hostAddresses)
             {
                 if (ipaddress.AddressFamily == AddressFamily.InterNetwork)
                     localAddress = ipaddress;
