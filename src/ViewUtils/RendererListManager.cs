@@ -179,7 +179,7 @@ namespace Evravel.ViewUtils
                     XmlDocument addXMLDoc = new XmlDocument();
                     addXMLDoc.Load(DMRListXmlFileName);
 
-                    XmlElement rendererItem = addXMLDoc.DocumentElement;
+                    XmlElement root = addXMLDoc.DocumentElement;
 
                     XmlElement node = addXMLDoc.CreateElement("DMR");
 
@@ -215,7 +215,7 @@ namespace Evravel.ViewUtils
 
 
 
-                    rendererItem.AppendChild(node);
+                    root.AppendChild(node);
                     addXMLDoc.Save(DMRListXmlFileName);
 
                     return true;
