@@ -33,8 +33,7 @@ namespace Evravel.ViewUtils
             sb.Append(action);
             foreach (object arg in args) {
                 if (arg != null) {
-                    var param = arg.ToString();
-                    sb.Append(param);
+                    sb.Append(arg.ToString());
                 }
 
             }

@@ -383,9 +383,7 @@ namespace Evravel.ViewUtils
 
                 foreach (XElement el in properties)
                 {
-                    String value = data;
-
-                    el.Value = value;
+                    el.Value = data;
                     xml.Save(OptionXmlFileName);
 
                     break;
