@@ -44,8 +44,8 @@ namespace Evravel
                 Dispatcher.UnhandledExceptionFilter += Dispatcher_UnhandledExceptionFilter;
                 Dispatcher.UnhandledException += Dispatcher_UnhandledException;
                 string setting = System.Environment.GetCommandLineArgs()[1];
-                string setting2 = System.Environment.GetCommandLineArgs()[2];
-                if (setting2.Equals("aggregation"))
+                string startMode = System.Environment.GetCommandLineArgs()[2];
+                if (startMode.Equals("aggregation"))
                 {
                     Daemon.BackAggregation = true;
                 }
