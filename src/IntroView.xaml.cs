@@ -58,7 +58,7 @@ namespace Evravel
 
             // The wizard runs when online and the flag reads "1". SetWizardViewed then writes "0",
             // so the wizard does not show again until the flag is set back to "1".
-            if ((DataContext as IntroViewModel).IsOnline && isWizardViewed())
+            if ((DataContext as IntroViewModel).IsOnline && isWizardPending())
             {
                 WizardMain c = new WizardMain();
                 c.Taskbar = true;
@@ -93,21 +93,21 @@ namespace Evravel
              Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(SystemEvents_DisplaySettingsChanged);
         }
 
-        public bool isWizardViewed()
+        public bool isWizardPending()
         {
             try
             {
-                string IsSuccessState;
+                string onceWizardRun;
                 RegistryKey reg = Registry.CurrentUser;
                 // OpenSubKey gives null for a missing key and GetValue gives null for a missing
                 // value; either makes the next call throw, which the catch turns into false.
                 using (reg = reg.OpenSubKey("Software\\GALRALIO\\SELSALIO Media EvraVel\\Parameters"))
                 {
-                    IsSuccessState = reg.GetValue("OnceWizardRun").ToString();
+                    onceWizardRun = reg.GetValue("OnceWizardRun").ToString();
                 }
 
                 // Only the string "1" counts as set.
-                if (IsSuccessState != null && IsSuccessState == "1")
+                if (onceWizardRun != null && onceWizardRun == "1")
                     return true;
                 else
                     return false;
