@@ -60,9 +60,9 @@ namespace Evravel
             // so the wizard does not show again until the flag is set back to "1".
             if ((DataContext as IntroViewModel).IsOnline && isWizardPending())
             {
-                WizardMain c = new WizardMain();
-                c.Taskbar = true;
-                c.ShowDialog();
+                WizardMain wizard = new WizardMain();
+                wizard.Taskbar = true;
+                wizard.ShowDialog();
                 SetWizardViewed();
             }
 
@@ -221,7 +221,7 @@ namespace Evravel
 
             this.btnClose.FocusVisualStyle = null;
 
-            string[] Func_str = null; ;
+            string[] descParts = null;
             string Evravel_str = Evravel.Properties.Resources.resource_str_IntroEvravelDesc.ToString();
             // The product name is replaced by a # marker and the text is split on it, so
             // Desc_Forward gets the text before the name and Desc_Back the text after it. The
@@ -230,11 +230,11 @@ namespace Evravel
             Evravel_str = Evravel_str.Replace("SELSALIO Media EvraVel", "#");
             Evravel_str = Evravel_str.Replace("@@@", "\r\n");
                         
-            Func_str = Evravel_str.Split('#');
+            descParts = Evravel_str.Split('#');
             
-            Desc_Forward.Text = Func_str[0];
+            Desc_Forward.Text = descParts[0];
             
-            Desc_Back.Text = Func_str[1];
+            Desc_Back.Text = descParts[1];
         }
 
 
