@@ -115,9 +115,9 @@ namespace Evravel
         {
             if (this.IsOnline == false)
             {
-                CannotNetworkUserControl canNW = new CannotNetworkUserControl();
-                canNW.networkFailConfirmButton.Click += new RoutedEventHandler(networkFailConfirmButton_Click);
-                this.ShowMessageBox.Children.Add(canNW);
+                CannotNetworkUserControl networkFailPopup = new CannotNetworkUserControl();
+                networkFailPopup.networkFailConfirmButton.Click += new RoutedEventHandler(networkFailConfirmButton_Click);
+                this.ShowMessageBox.Children.Add(networkFailPopup);
             }
         }
 
@@ -273,11 +273,11 @@ namespace Evravel
         /// stops startup or navigation. SoundPlayer.Play returns at once and plays on another
         /// thread.
         /// </summary>
-        public void PlaySound(Stream path)
+        public void PlaySound(Stream stream)
         {
             try
             {
-                SoundPlayer player = new SoundPlayer(path);
+                SoundPlayer player = new SoundPlayer(stream);
                 player.Play();
             }
             catch
