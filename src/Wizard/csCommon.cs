@@ -85,15 +85,15 @@ namespace Evravel.Wizard
 				// The preferred-networks list is keyed by the last WPAD network name, so that name
 				// is read first. If it is missing, ToString on null throws and the result is
 				// false.
-				WpadLastNetwork = (object)reg.GetValue("WpadLastNetwork");
+				WpadLastNetwork = reg.GetValue("WpadLastNetwork");
 
 				reg = Registry.CurrentUser;
 				reg = reg.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences\\DMR\\PreferredNetworks");
-				Object IsSuccessState = (Object)reg.GetValue(WpadLastNetwork.ToString(), "0");
+				Object IsSuccessState = reg.GetValue(WpadLastNetwork.ToString(), "0");
 
 				reg = Registry.CurrentUser;
 				reg = reg.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences");
-				Object IsEnableWMPDMR = (Object)reg.GetValue("EnableWMPDMR", "0");
+				Object IsEnableWMPDMR = reg.GetValue("EnableWMPDMR", "0");
 
 				// Both the per-network entry and the global EnableWMPDMR switch must be "1"; a
 				// missing value counts as "0".
@@ -123,8 +123,8 @@ namespace Evravel.Wizard
 				RegistryKey reg = Registry.CurrentUser;
 				reg = reg.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences");
 
-				Object IsSubtitle = (Object)reg.GetValue("LocalSAMIFilesEnabled", "0");
-				Object IsCaption = (Object)reg.GetValue("ShowCaptions", "0");
+				Object IsSubtitle = reg.GetValue("LocalSAMIFilesEnabled", "0");
+				Object IsCaption = reg.GetValue("ShowCaptions", "0");
 
 				// All three must hold: local SAMI files enabled, captions shown, and home group
 				// membership as HomeGroup.IsMember reports it.
