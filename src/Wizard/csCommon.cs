@@ -89,7 +89,7 @@ namespace Evravel.Wizard
 
 				reg = Registry.CurrentUser;
 				reg = reg.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences\\DMR\\PreferredNetworks");
-				Object IsSuccessState = reg.GetValue(WpadLastNetwork.ToString(), "0");
+				Object IsNetworkDMR = reg.GetValue(WpadLastNetwork.ToString(), "0");
 
 				reg = Registry.CurrentUser;
 				reg = reg.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences");
@@ -97,7 +97,7 @@ namespace Evravel.Wizard
 
 				// Both the per-network entry and the global EnableWMPDMR switch must be "1"; a
 				// missing value counts as "0".
-				if (Convert.ToString(IsSuccessState) == "1" && Convert.ToString(IsEnableWMPDMR) == "1")
+				if (Convert.ToString(IsNetworkDMR) == "1" && Convert.ToString(IsEnableWMPDMR) == "1")
 					return true;
 				else
 					return false;
