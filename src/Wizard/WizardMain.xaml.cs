@@ -789,14 +789,12 @@ namespace Evravel.Wizard
 		}
 		public void SetWizardViewed()
 		{
-			string colorValue;
 			try
 			{
 				RegistryKey hkml = Registry.CurrentUser;
 				using (RegistryKey hklmSCDL = hkml.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true))
 				{
-					colorValue = "0";
-					hklmSCDL.SetValue("OnceWizardRun", colorValue, RegistryValueKind.String);
+					hklmSCDL.SetValue("OnceWizardRun", "0", RegistryValueKind.String);
 				}
 			}
 			catch (Exception) { }
