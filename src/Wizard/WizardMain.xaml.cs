@@ -244,12 +244,12 @@ namespace Evravel.Wizard
 
 			try
 			{
-				RegistryKey hklmWPAD = Registry.CurrentUser;
-				using (hklmWPAD = hklmWPAD.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", RegistryKeyPermissionCheck.ReadSubTree))
+				RegistryKey wpadKey = Registry.CurrentUser;
+				using (wpadKey = wpadKey.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", RegistryKeyPermissionCheck.ReadSubTree))
 				{
-					if (hklmWPAD != null)
+					if (wpadKey != null)
 					{
-						strNetwork = hklmWPAD.GetValue("WpadLastNetwork").ToString();
+						strNetwork = wpadKey.GetValue("WpadLastNetwork").ToString();
 					}
 				}
 			}
@@ -791,10 +791,10 @@ namespace Evravel.Wizard
 		{
 			try
 			{
-				RegistryKey hkml = Registry.CurrentUser;
-				using (RegistryKey hklmSCDL = hkml.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true))
+				RegistryKey hkcu = Registry.CurrentUser;
+				using (RegistryKey parametersKey = hkcu.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true))
 				{
-					hklmSCDL.SetValue("OnceWizardRun", "0", RegistryValueKind.String);
+					parametersKey.SetValue("OnceWizardRun", "0", RegistryValueKind.String);
 				}
 			}
 			catch (Exception) { }
