@@ -486,14 +486,14 @@ namespace Evravel.Wizard
 									// 서버 쉐어 자동 설정
 									string sDMPath1 = DMCStack.Utils.UserSettings.Instance.UserApplicationDirectory + "\\DmrItemList.xml";
 									System.Xml.XmlDocument sDoc = new System.Xml.XmlDocument();
-									System.Xml.XmlNodeList List1 = null;
+									System.Xml.XmlNodeList dmrNodes = null;
 									if (File.Exists(sDMPath1))
 									{
 										try
 										{
 											sDoc.Load(sDMPath1);
-											List1 = sDoc.SelectNodes("//DMRList/DMR");
-											foreach (System.Xml.XmlNode node in List1)
+											dmrNodes = sDoc.SelectNodes("//DMRList/DMR");
+											foreach (System.Xml.XmlNode node in dmrNodes)
 											{
 												node.Attributes["SharingStatus"].Value = true.ToString();
 											}
