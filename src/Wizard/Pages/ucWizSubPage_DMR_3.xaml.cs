@@ -25,7 +25,7 @@ namespace Evravel.Wizard.Pages
                 BitmapImage bmi = new BitmapImage(new Uri(csCommon.ImagePath + "w1_2.jpg"));
                 this.ViewImage.Width = bmi.Width;
                 this.ViewImage.Height = bmi.Height;
-                this.ViewImage.Source = (ImageSource)bmi;
+                this.ViewImage.Source = bmi;
             }
 
 
