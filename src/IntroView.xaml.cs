@@ -58,11 +58,11 @@ namespace Evravel
 
             // The wizard runs when online and the flag reads "1". SetWizardViewed then writes "0",
             // so the wizard does not show again until the flag is set back to "1".
-            if ((DataContext as IntroViewModel).IsOnline && isWizardViewed())
+            if ((DataContext as IntroViewModel).IsOnline && isWizardPending())
             {
-                WizardMain c = new WizardMain();
-                c.Taskbar = true;
-                c.ShowDialog();
+                WizardMain wizard = new WizardMain();
+                wizard.Taskbar = true;
+                wizard.ShowDialog();
                 SetWizardViewed();
             }
 
@@ -93,21 +93,21 @@ namespace Evravel
              Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(SystemEvents_DisplaySettingsChanged);
         }
 
-        public bool isWizardViewed()
+        public bool isWizardPending()
         {
             try
             {
-                string IsSuccessState;
+                string onceWizardRun;
                 RegistryKey reg = Registry.CurrentUser;
                 // OpenSubKey gives null for a missing key and GetValue gives null for a missing
                 // value; either makes the next call throw, which the catch turns into false.
                 using (reg = reg.OpenSubKey("Software\\GALRALIO\\SELSALIO Media EvraVel\\Parameters"))
                 {
-                    IsSuccessState = reg.GetValue("OnceWizardRun").ToString();
+                    onceWizardRun = reg.GetValue("OnceWizardRun").ToString();
                 }
 
                 // Only the string "1" counts as set.
-                if (IsSuccessState != null && IsSuccessState == "1")
+                if (onceWizardRun != null && onceWizardRun == "1")
                     return true;
                 else
                     return false;
@@ -221,7 +221,7 @@ namespace Evravel
 
             this.btnClose.FocusVisualStyle = null;
 
-            string[] Func_str = null; ;
+            string[] descParts = null;
             string Evravel_str = Evravel.Properties.Resources.resource_str_IntroEvravelDesc.ToString();
             // The product name is replaced by a # marker and the text is split on it, so
             // Desc_Forward gets the text before the name and Desc_Back the text after it. The
@@ -230,11 +230,11 @@ namespace Evravel
             Evravel_str = Evravel_str.Replace("SELSALIO Media EvraVel", "#");
             Evravel_str = Evravel_str.Replace("@@@", "\r\n");
                         
-            Func_str = Evravel_str.Split('#');
+            descParts = Evravel_str.Split('#');
             
-            Desc_Forward.Text = Func_str[0];
+            Desc_Forward.Text = descParts[0];
             
-            Desc_Back.Text = Func_str[1];
+            Desc_Back.Text = descParts[1];
         }
 
 

@@ -244,12 +244,12 @@ namespace Evravel.Wizard
 
 			try
 			{
-				RegistryKey hklmWPAD = Registry.CurrentUser;
-				using (hklmWPAD = hklmWPAD.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", RegistryKeyPermissionCheck.ReadSubTree))
+				RegistryKey wpadKey = Registry.CurrentUser;
+				using (wpadKey = wpadKey.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Wpad", RegistryKeyPermissionCheck.ReadSubTree))
 				{
-					if (hklmWPAD != null)
+					if (wpadKey != null)
 					{
-						strNetwork = hklmWPAD.GetValue("WpadLastNetwork").ToString();
+						strNetwork = wpadKey.GetValue("WpadLastNetwork").ToString();
 					}
 				}
 			}
@@ -486,14 +486,14 @@ namespace Evravel.Wizard
 									// 서버 쉐어 자동 설정
 									string sDMPath1 = DMCStack.Utils.UserSettings.Instance.UserApplicationDirectory + "\\DmrItemList.xml";
 									System.Xml.XmlDocument sDoc = new System.Xml.XmlDocument();
-									System.Xml.XmlNodeList List1 = null;
+									System.Xml.XmlNodeList dmrNodes = null;
 									if (File.Exists(sDMPath1))
 									{
 										try
 										{
 											sDoc.Load(sDMPath1);
-											List1 = sDoc.SelectNodes("//DMRList/DMR");
-											foreach (System.Xml.XmlNode node in List1)
+											dmrNodes = sDoc.SelectNodes("//DMRList/DMR");
+											foreach (System.Xml.XmlNode node in dmrNodes)
 											{
 												node.Attributes["SharingStatus"].Value = true.ToString();
 											}
@@ -789,14 +789,12 @@ namespace Evravel.Wizard
 		}
 		public void SetWizardViewed()
 		{
-			string colorValue;
 			try
 			{
-				RegistryKey hkml = Registry.CurrentUser;
-				using (RegistryKey hklmSCDL = hkml.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true))
+				RegistryKey hkcu = Registry.CurrentUser;
+				using (RegistryKey parametersKey = hkcu.OpenSubKey(@"Software\GALRALIO\SELSALIO Media EvraVel\Parameters", true))
 				{
-					colorValue = "0";
-					hklmSCDL.SetValue("OnceWizardRun", colorValue, RegistryValueKind.String);
+					parametersKey.SetValue("OnceWizardRun", "0", RegistryValueKind.String);
 				}
 			}
 			catch (Exception) { }
