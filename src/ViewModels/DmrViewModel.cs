@@ -325,11 +325,11 @@ namespace Evravel.ViewModels
                     return;
                 }
 
-                bool isStoppedFlag = false;
+                bool wasPlaying = false;
                 DmrMouseLeftButtonDown = false;
                 if (CurrentDmr.CurrentState == PlayState.Playing)
                 {
-                    isStoppedFlag = true;
+                    wasPlaying = true;
                 }
 
                 if (CurrentDmr.CurrentPlayItem != null && CurrentDmr.CurrentState == PlayState.Stopped)
@@ -343,7 +343,7 @@ namespace Evravel.ViewModels
                 }                               
 
                 int playingItemIndex = -1;
-                PlayListItem tempPlayItem = CurrentDmr.CurrentPlayItem;
+                PlayListItem playItemBeforeRemove = CurrentDmr.CurrentPlayItem;
                 for (int index = 0; index < selectedCount; index++)
                 {
                     if (CurrentDmr.CurrentPlayItem == _queueListBox.SelectedItems[index])
@@ -364,12 +364,12 @@ namespace Evravel.ViewModels
                             CurrentDmr.RepeatState = RepeatPlayState.Normal;
                         }
 
-                        int min = 0;
+                        int removedBefore = 0;
                         for (int resultIndex = 0; resultIndex < _queueListBox.Items.Count; resultIndex++)
                         {
                             if (CurrentDmr.CurrentPlayItem == _queueListBox.Items[resultIndex])
                             {
-                                playingItemIndex = resultIndex - min;
+                                playingItemIndex = resultIndex - removedBefore;
                                 break;
                             }
                             else
@@ -378,7 +378,7 @@ namespace Evravel.ViewModels
                                 {
                                     if (item == _queueListBox.Items[resultIndex])
                                     {
-                                        min++;
+                                        removedBefore++;
                                         break;
                                     }
                                 }
@@ -398,7 +398,7 @@ namespace Evravel.ViewModels
                 {
                     for (int index = 0; index < _queueListBox.Items.Count; index++)
                     {
-                        if (tempPlayItem == _queueListBox.Items[index] as PlayListItem)
+                        if (playItemBeforeRemove == _queueListBox.Items[index] as PlayListItem)
                         {
                             CurrentDmr.CurrentPlayItemIndex = index;
                             CurrentDmr.CurrentPosition.SeekPosition += CurrentDmr.PlayControlModel.CurrentPosition_SeekPosition;
@@ -415,7 +415,7 @@ namespace Evravel.ViewModels
                         CurrentDmr.PlayControlModel.CurrentContentTitle = CurrentDmr.CurrentPlayItem.LibraryContainer.Title;
                         CurrentDmr.PlayControlModel.CurrentContentDurationTime = CurrentDmr.CurrentPlayItem.LibraryContainer.Duration;
 
-                        if (isStoppedFlag)
+                        if (wasPlaying)
                         {                            
                             if (CurrentDmr.RepeatState != RepeatPlayState.Normal)
                             {                                
@@ -436,7 +436,7 @@ namespace Evravel.ViewModels
                             CurrentDmr.PlayControlModel.CurrentContentTitle = CurrentDmr.CurrentPlayItem.LibraryContainer.Title;
                             CurrentDmr.PlayControlModel.CurrentContentDurationTime = CurrentDmr.CurrentPlayItem.LibraryContainer.Duration;
 
-                            if (isStoppedFlag)
+                            if (wasPlaying)
                             {
                                 if (CurrentDmr.RepeatState != RepeatPlayState.Normal)
                                 {                                    
@@ -508,13 +508,13 @@ namespace Evravel.ViewModels
             }
 
         }
-        public bool OnPlaylistItemRemove2(int ii)
+        public bool OnPlaylistItemRemove2(int itemIndex)
         {
             try
             {
                 logger.LogMessage("Robin", "Action :OnPlaylistItemRemove2 ");
                 int playingItemIndex = -1;
-                PlayListItem tempPlayItem = CurrentDmr.CurrentPlayItem;
+                PlayListItem playItemBeforeRemove = CurrentDmr.CurrentPlayItem;
 
                 if (CurrentDmr.CurrentPlayItem != null)
                 {
@@ -525,31 +525,31 @@ namespace Evravel.ViewModels
                         CurrentDmr.SlideshowHelper.SlideShowTimeout = CurrentDmr.PlayControlModel.PlayPhotoTimerSeconds;
                     }
                 }                
-                if (CurrentDmr.CurrentPlayItem == _queueListBox.Items[ii])
+                if (CurrentDmr.CurrentPlayItem == _queueListBox.Items[itemIndex])
                 {
-                    int min = 0;
+                    int removedBefore = 0;
                     for (int index = 0; index < _queueListBox.Items.Count; index++)
                     {
                         if (CurrentDmr.CurrentPlayItem == _queueListBox.Items[index])
                         {
-                            playingItemIndex = index - min;
+                            playingItemIndex = index - removedBefore;
                             break;
                         }
-                        else if (_queueListBox.Items[ii] == _queueListBox.Items[index])
+                        else if (_queueListBox.Items[itemIndex] == _queueListBox.Items[index])
                         {
-                            min++;
+                            removedBefore++;
                         }
                     }
                 }
-                logger.LogMessage("Robin", "Action :OnPlaylistItemRemove2.... ", ii.ToString());
-                CurrentDmr.PlayListFileRemoved((PlayListItem)_queueListBox.Items[ii]);
-                CurrentDmr.QueueList.Remove((PlayListItem)_queueListBox.Items[ii]);
+                logger.LogMessage("Robin", "Action :OnPlaylistItemRemove2.... ", itemIndex.ToString());
+                CurrentDmr.PlayListFileRemoved((PlayListItem)_queueListBox.Items[itemIndex]);
+                CurrentDmr.QueueList.Remove((PlayListItem)_queueListBox.Items[itemIndex]);
 
                 if (playingItemIndex == -1)
                 {
                     for (int i = 0; i < _queueListBox.Items.Count; i++)
                     {
-                        if (tempPlayItem == (_queueListBox.Items[i] as PlayListItem))
+                        if (playItemBeforeRemove == (_queueListBox.Items[i] as PlayListItem))
                         {
                             CurrentDmr.CurrentPlayItemIndex = i;
                             break;
