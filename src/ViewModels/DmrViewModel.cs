@@ -1115,11 +1115,11 @@ namespace Evravel.ViewModels
 
                     if (selectedPlayItem != playlistitem)
                     {
-                        int temp = dmr.QueueList.IndexOf(playlistitem);
-                        if (temp >= 0)
+                        int targetIndex = dmr.QueueList.IndexOf(playlistitem);
+                        if (targetIndex >= 0)
                         {
                             dmr.QueueList.Remove(selectedPlayItem);
-                            dmr.QueueList.Insert(temp, selectedPlayItem);
+                            dmr.QueueList.Insert(targetIndex, selectedPlayItem);
                         }
                     }
 
