@@ -1352,7 +1352,7 @@ namespace Evravel.ViewModels
             }
         }
 
-        public DmrView dainView
+        public DmrView DmrView
         {
             get
             {
