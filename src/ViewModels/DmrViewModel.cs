@@ -1297,7 +1297,7 @@ namespace Evravel.ViewModels
                 if (scrollViewer != null)
                 {
                     double offset = playItemIndex;
-                    int visibleCount = (int)((double)scrollViewer.ActualHeight / 30) - 1;
+                    int visibleCount = (int)(scrollViewer.ActualHeight / 30) - 1;
                     if (visibleCount < 0)
                     {
                         visibleCount = 0;
