@@ -162,11 +162,11 @@ namespace Evravel.ViewModels
                         {         
                             _dmr.DmrPlayItemServerName = _dmr.CurrentPlayItem.LibraryContainer.Server.Name;
 
-                            bool isNoTrue = false;
+                            bool hasFileError = false;
 
-                            isNoTrue = ServerFileError();
+                            hasFileError = ServerFileError();
 
-                            if (isNoTrue) 
+                            if (hasFileError) 
                             {
                                 if (_dmr.CurrentPlayItem == null)
                                 {
@@ -903,13 +903,13 @@ namespace Evravel.ViewModels
                 _dmr.DmrPlayItemServerName = _dmr.CurrentPlayItem.LibraryContainer.Server.Name;
 
 
-                bool isNoTrue = false;
+                bool hasFileError = false;
                 // "AddTo": only add to the play list, no server check
                 if (PlayModel != "AddTo")
-                { isNoTrue = ServerFileError(); }
+                { hasFileError = ServerFileError(); }
 
 
-                if (isNoTrue == false)
+                if (hasFileError == false)
                 {
                     _dmr.DmrModel.PlayItemFontWeights();
                     SetScrollViewerPosition();                    
@@ -1153,7 +1153,7 @@ namespace Evravel.ViewModels
 
                 if (_dmr.CurrentPlayItem.LibraryContainer.Server.IsValid())
                 {
-                    bool isNoTrue = false;
+                    bool fileExists = false;
 
                     System.Windows.Forms.Application.DoEvents();
 
@@ -1161,13 +1161,13 @@ namespace Evravel.ViewModels
                     stopWatch.Start();
 
                     LibraryAggregation _libraryAggregation = new LibraryAggregation();
-                    isNoTrue = _libraryAggregation.ThreadProc2(_dmr.CurrentPlayItem);
+                    fileExists = _libraryAggregation.ThreadProc2(_dmr.CurrentPlayItem);
 
                     stopWatch.Stop();
 
                     System.Windows.Forms.Application.DoEvents();
 
-                    if (!isNoTrue)
+                    if (!fileExists)
                     {
                         OnStop();
 
