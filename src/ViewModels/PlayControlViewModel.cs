@@ -1359,8 +1359,8 @@ namespace Evravel.ViewModels
         private TimeSpan GetPositionFromDouble(double position)
         {
             double onepercentPosition = _dmr.CurrentPlayItem.CurrentPosition.Duration.TotalSeconds / 100;
-            TimeSpan positionad = TimeSpan.FromSeconds(onepercentPosition * position);
-            return positionad;
+            TimeSpan positionTimeSpan = TimeSpan.FromSeconds(onepercentPosition * position);
+            return positionTimeSpan;
         }
 
         //ui call this when track has finish(not con-trolled by user)
