@@ -140,11 +140,11 @@ namespace Evravel.ViewModels
         public void OnIconChangeButtonClick()
         {
             // Icon Change Window
-            DmrIconChangeView f = new DmrIconChangeView();
+            DmrIconChangeView iconChangeView = new DmrIconChangeView();
             
             // Icon Change ViewModel CTOR
 
-            f.DataContext = new DmrIconChangeViewModel();
+            iconChangeView.DataContext = new DmrIconChangeViewModel();
             
             // The open properties window becomes the picker's owner so the picker stays above it;
             // with no such window the picker has no owner.
@@ -152,19 +152,19 @@ namespace Evravel.ViewModels
             {
                 if(w is DmrPropertiesView)
                 {
-                    f.Owner = w;
+                    iconChangeView.Owner = w;
                     break;
                 }
             }
 
             // Only an accepted dialog changes the icon; any other close leaves Icon and IconName
             // untouched.
-            if (f.ShowDialog().Value) // Icon Change act
+            if (iconChangeView.ShowDialog().Value) // Icon Change act
             {
                 // The picker's SelectedIcon name is looked up twice: once for the full path shown
                 // now, and once for the name that save stores.
-                Icon = RendererListManager.Instance.GetIconToName(((DmrIconChangeViewModel)f.DataContext).SelectedIcon).IconFullPath; // Renderer Icon
-                IconName = RendererListManager.Instance.GetIconToName(((DmrIconChangeViewModel)f.DataContext).SelectedIcon).IconName;
+                Icon = RendererListManager.Instance.GetIconToName(((DmrIconChangeViewModel)iconChangeView.DataContext).SelectedIcon).IconFullPath; // Renderer Icon
+                IconName = RendererListManager.Instance.GetIconToName(((DmrIconChangeViewModel)iconChangeView.DataContext).SelectedIcon).IconName;
                 
                 // Icon and IconName are plain auto-properties, so the view refreshes only through
                 // these explicit notifications.
