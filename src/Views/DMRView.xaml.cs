@@ -274,10 +274,10 @@ namespace Evravel.Views
             try
             {
 
-                ObservableCollection<PlayListItem> type1 = (ObservableCollection<PlayListItem>)(e.Data.GetData(typeof(ObservableCollection<PlayListItem>)));
-                ObservableCollection<LibraryContainer> type2 = (ObservableCollection<LibraryContainer>)(e.Data.GetData(typeof(ObservableCollection<LibraryContainer>)));
+                ObservableCollection<PlayListItem> droppedPlayItems = (ObservableCollection<PlayListItem>)(e.Data.GetData(typeof(ObservableCollection<PlayListItem>)));
+                ObservableCollection<LibraryContainer> droppedContents = (ObservableCollection<LibraryContainer>)(e.Data.GetData(typeof(ObservableCollection<LibraryContainer>)));
 
-                dmrViewModel.QueuelistDropToPlaylist(dmrViewModel.CurrentDmr, (PlayListItem)null, type2);
+                dmrViewModel.QueuelistDropToPlaylist(dmrViewModel.CurrentDmr, (PlayListItem)null, droppedContents);
 
                 PlayListItemSelectAllCh();
             }
@@ -295,17 +295,17 @@ namespace Evravel.Views
                 
                 PlayListItem item = (PlayListItem)GetDataFromListBox(QueueListBox, e.GetPosition(listbox));
 
-                ObservableCollection<PlayListItem> hitResultList2 = (ObservableCollection<PlayListItem>)(e.Data.GetData(typeof(ObservableCollection<PlayListItem>)));
-                ObservableCollection<LibraryContainer> hitResultList3 = (ObservableCollection<LibraryContainer>)(e.Data.GetData(typeof(ObservableCollection<LibraryContainer>)));
+                ObservableCollection<PlayListItem> droppedPlayItems = (ObservableCollection<PlayListItem>)(e.Data.GetData(typeof(ObservableCollection<PlayListItem>)));
+                ObservableCollection<LibraryContainer> droppedContents = (ObservableCollection<LibraryContainer>)(e.Data.GetData(typeof(ObservableCollection<LibraryContainer>)));
 
                 dmrViewModel.QueueListBox = listbox;
-                if (hitResultList2 != null)
+                if (droppedPlayItems != null)
                 {
-                    dmrViewModel.QueuelistDropToPlaylist(dmrViewModel.CurrentDmr, item, hitResultList2[0]);
+                    dmrViewModel.QueuelistDropToPlaylist(dmrViewModel.CurrentDmr, item, droppedPlayItems[0]);
                 }
-                else if (hitResultList3 != null)
+                else if (droppedContents != null)
                 {
-                    dmrViewModel.QueuelistDropToPlaylist(dmrViewModel.CurrentDmr, item, hitResultList3);
+                    dmrViewModel.QueuelistDropToPlaylist(dmrViewModel.CurrentDmr, item, droppedContents);
                     PlayListItemSelectAllCh();
                 }
 
