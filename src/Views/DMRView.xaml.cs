@@ -559,7 +559,7 @@ namespace Evravel.Views
             {
                 if (wnd is MainView)
                 {
-                    dmrPropertiesView.Owner = (Window)wnd;
+                    dmrPropertiesView.Owner = wnd;
                     break;
                 }
             }
