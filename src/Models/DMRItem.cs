@@ -785,7 +785,7 @@ namespace Evravel.Models
                     {
                         if (_timer != null)
                         {
-                            _timer.Change(-1, -1);
+                            _timer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                         }
                         try
                         {
@@ -846,7 +846,7 @@ namespace Evravel.Models
                         {
                             if (_timer != null)
                             {
-                                _timer.Change(GetTimerUpdateTime(), -1);
+                                _timer.Change(GetTimerUpdateTime(), System.Threading.Timeout.Infinite);
                             }
                         }
                     }
