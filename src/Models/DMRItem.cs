@@ -479,7 +479,7 @@ namespace Evravel.Models
             dispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
             dispatcherTimer.IsEnabled = false;
         }
-        // EVRAVEL-230.PLAY TO STYLING. DMRLIST IN DMR ICON NAME SETPROPERTIES
+        // Play To styling: sets the tile's nickname and active icons from the renderer item.
         public void SetProperties(RendererItem item)
         {
             if (String.IsNullOrEmpty(item.NickName))
@@ -510,14 +510,14 @@ namespace Evravel.Models
             }
         }
 
-        // EVRAVEL-231.deviceplayTo icon Matching
+        // Matches the tile's icon to the content type.
         public void ChangeTheme(DMRItem dmr, string contentTypeText)
         {
             ContentTypeText = contentTypeText;
             ChangeDmrViewTypeNumber(dmr);
         }
 
-        // EVRAVEL-231.deviceplayTo icon Matching
+        // Sets the tile's view type text from the content type and state.
 
         public void ChangeDmrViewTypeNumber(DMRItem dmr)
         {
