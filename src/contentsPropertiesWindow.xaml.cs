@@ -145,15 +145,15 @@ namespace Evravel
         /// </summary>
         public void AddProperties(string name, string value)
         {
-            StackPanel tempStackPanel = new StackPanel();
-            tempStackPanel.Orientation = Orientation.Horizontal;
-            tempStackPanel.Children.Add(GetTextBlock(name, 85));
-            tempStackPanel.Children.Add(GetTextBlock(":  "));
-            TextBlock tempTextBlock = GetTextBlock(value);
-            tempTextBlock.Width = 110;
-            tempStackPanel.Children.Add(tempTextBlock);
-            tempStackPanel.Margin = new Thickness(0, 2, 0, 2);
-            PropertiesList.Children.Add(tempStackPanel);
+            StackPanel rowPanel = new StackPanel();
+            rowPanel.Orientation = Orientation.Horizontal;
+            rowPanel.Children.Add(GetTextBlock(name, 85));
+            rowPanel.Children.Add(GetTextBlock(":  "));
+            TextBlock valueText = GetTextBlock(value);
+            valueText.Width = 110;
+            rowPanel.Children.Add(valueText);
+            rowPanel.Margin = new Thickness(0, 2, 0, 2);
+            PropertiesList.Children.Add(rowPanel);
         }
 
         public void AddPropertiesRating(string name, string rate)
@@ -169,26 +169,26 @@ namespace Evravel
             {
                 rating = 0;
             }
-            StackPanel tempMainStackPanel = new StackPanel();
-            tempMainStackPanel.Orientation = Orientation.Horizontal;
-            tempMainStackPanel.Children.Add(GetTextBlock(name, 85));
-            tempMainStackPanel.Children.Add(GetTextBlock(":  "));
-            StackPanel tempRatingStackPanel = new StackPanel();
-            tempRatingStackPanel.Orientation = Orientation.Horizontal;
+            StackPanel rowPanel = new StackPanel();
+            rowPanel.Orientation = Orientation.Horizontal;
+            rowPanel.Children.Add(GetTextBlock(name, 85));
+            rowPanel.Children.Add(GetTextBlock(":  "));
+            StackPanel starsPanel = new StackPanel();
+            starsPanel.Orientation = Orientation.Horizontal;
             // Star i+1 is lit when the rating reaches it: for rating 3, stars 1 to 3 are coloured
             // and stars 4 and 5 are gray. Ratings above 5 light all five stars and negative
             // ratings light none.
             for (int i = 0; i < 5; i++)
             {
-                Image tempImage = new Image();
-                tempImage.Height = 16;
-                tempImage.Width = 15;
-                tempImage.Source = Converter(rating, i + 1);
-                tempRatingStackPanel.Children.Add(tempImage);
+                Image star = new Image();
+                star.Height = 16;
+                star.Width = 15;
+                star.Source = Converter(rating, i + 1);
+                starsPanel.Children.Add(star);
             }
-            tempMainStackPanel.Children.Add(tempRatingStackPanel);
-            tempMainStackPanel.Margin = new Thickness(0, 2, 0, 2);
-            PropertiesList.Children.Add(tempMainStackPanel);
+            rowPanel.Children.Add(starsPanel);
+            rowPanel.Margin = new Thickness(0, 2, 0, 2);
+            PropertiesList.Children.Add(rowPanel);
         }
 
         /// <summary>
@@ -242,18 +242,18 @@ namespace Evravel
         /// </summary>
         public string ConvertToBitRate(object value)
         {
-            int tempValue;
-            string tempString;
+            int bytesPerSecond;
+            string bitRate;
             try
             {
-                tempValue = int.Parse(value.ToString());
-                tempString = (tempValue * 8 / 1000).ToString() + "Kbps";
+                bytesPerSecond = int.Parse(value.ToString());
+                bitRate = (bytesPerSecond * 8 / 1000).ToString() + "Kbps";
             }
             catch
             {
-                tempString = "";
+                bitRate = "";
             }
-           return tempString;
+           return bitRate;
         }
 
         /// <summary>
@@ -292,18 +292,18 @@ namespace Evravel
                     return "0KB";
                 if (str != null)
                 {
-                    double max = Double.Parse(str);
-                    if (max < 1024)
+                    double size = Double.Parse(str);
+                    if (size < 1024)
                         str = "1KB";
-                    else if (max < 1024 * 1024)
+                    else if (size < 1024 * 1024)
                     {
-                        max = max / 1024;
-                        str = max.ToString("0.00") + "KB";
+                        size = size / 1024;
+                        str = size.ToString("0.00") + "KB";
                     }
                     else
                     {
-                        max = max / (1024 * 1024);
-                        str = max.ToString("0.00") + "MB";
+                        size = size / (1024 * 1024);
+                        str = size.ToString("0.00") + "MB";
                     }
                     return str;
                 }
