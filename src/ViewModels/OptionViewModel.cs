@@ -404,18 +404,18 @@ namespace Evravel.ViewModels {
 				foreach ( DirectoryInfo subDirectory in directoryInfo.GetDirectories() ) {
 					string[] attribute = subDirectory.Attributes.ToString().Split( new char[] { ',' } );
 
-					bool IsSystemFolder = true;
-					foreach ( string temp in attribute ) {
-						if ( temp.Trim() == "System" ) {
-							IsSystemFolder = false;
+					bool isVisibleFolder = true;
+					foreach ( string attributeName in attribute ) {
+						if ( attributeName.Trim() == "System" ) {
+							isVisibleFolder = false;
 							break;
 						}
-						if ( temp.Trim() == "Hidden" ) {
-							IsSystemFolder = false;
+						if ( attributeName.Trim() == "Hidden" ) {
+							isVisibleFolder = false;
 							break;
 						}
 					}
-					if ( IsSystemFolder ) {
+					if ( isVisibleFolder ) {
 						ShareFolderItem subItem = new ShareFolderItem() {
 							Header = subDirectory.Name,
 							FullPath = subDirectory.FullName
@@ -446,13 +446,13 @@ namespace Evravel.ViewModels {
 			}
 		}
 
-		private void OnRemoveShareFolders( ShareFolderItem temp ) {
+		private void OnRemoveShareFolders( ShareFolderItem selectedItem ) {
 
-			if ( temp == null )
+			if ( selectedItem == null )
 				return;
 			OptionStateChanged = true;
-			FileLogger.Instance.Log( LogLevel.Information, String.Format( "Option : ShareFolder Remove Movie : {0}", temp.FullPath ) );
-			ShareFolderItem folderItem = temp;
+			FileLogger.Instance.Log( LogLevel.Information, String.Format( "Option : ShareFolder Remove Movie : {0}", selectedItem.FullPath ) );
+			ShareFolderItem folderItem = selectedItem;
 			if ( folderItem == null )
 				return;
 			refreshOn = true;
@@ -616,8 +616,8 @@ namespace Evravel.ViewModels {
 					if ( (string) item.Header == "MOVIE" ) {
 						foreach ( ShareFolderItem video in modifyOptionItem.ShareFolder.MovicShaerFolder ) {
 							try {
-								ShareFolderItem temp = GetFolderItem( video.Header.ToString(), video.FullPath );
-								item.Items.Add( temp );
+								ShareFolderItem folderItem = GetFolderItem( video.Header.ToString(), video.FullPath );
+								item.Items.Add( folderItem );
 							} catch { }
 						}
 					}
@@ -626,8 +626,8 @@ namespace Evravel.ViewModels {
 					if ( (string) item.Header == "PHOTO" ) {
 						foreach ( ShareFolderItem image in modifyOptionItem.ShareFolder.PhotoShaerFolder ) {
 							try {
-								ShareFolderItem temp2 = GetFolderItem( image.Header.ToString(), image.FullPath );
-								item.Items.Add( temp2 );
+								ShareFolderItem folderItem = GetFolderItem( image.Header.ToString(), image.FullPath );
+								item.Items.Add( folderItem );
 							} catch { }
 						}
 					}
@@ -636,8 +636,8 @@ namespace Evravel.ViewModels {
 					if ( (string) item.Header == "MUSIC" ) {
 						foreach ( ShareFolderItem music in modifyOptionItem.ShareFolder.MusicShaerFolder ) {
 							try {
-								ShareFolderItem temp3 = GetFolderItem( music.Header.ToString(), music.FullPath );
-								item.Items.Add( temp3 );
+								ShareFolderItem folderItem = GetFolderItem( music.Header.ToString(), music.FullPath );
+								item.Items.Add( folderItem );
 							} catch { }
 						}
 					}
@@ -647,8 +647,8 @@ namespace Evravel.ViewModels {
 
 						foreach ( ShareFolderItem image in modifyOptionItem.ShareFolder.RecordedTVShaerFolder ) {
 							try {
-								ShareFolderItem temp2 = GetFolderItem( image.Header.ToString(), image.FullPath );
-								item.Items.Add( temp2 );
+								ShareFolderItem folderItem = GetFolderItem( image.Header.ToString(), image.FullPath );
+								item.Items.Add( folderItem );
 							} catch { }
 						}
 
@@ -658,45 +658,45 @@ namespace Evravel.ViewModels {
 
 			}
 
-			int tempInt = 0;
+			int itemCount = 0;
 			foreach ( ShareFolderItem item in ShareFolderItems ) {
 				if ( (string) item.Header == "MOVIE" )
-					tempInt = item.Items.Count;
+					itemCount = item.Items.Count;
 			}
-			if ( tempInt == 0 ) {
+			if ( itemCount == 0 ) {
 				foreach ( ShareFolderItem item in ShareFolderItems ) {
 					if ( (string) item.Header == "MOVIE" )
 						item.Items.Add( " " );
 				}
 			}
-			tempInt = 0;
+			itemCount = 0;
 			foreach ( ShareFolderItem item in ShareFolderItems ) {
 				if ( (string) item.Header == "PHOTO" )
-					tempInt = item.Items.Count;
+					itemCount = item.Items.Count;
 			}
-			if ( tempInt == 0 ) {
+			if ( itemCount == 0 ) {
 				foreach ( ShareFolderItem item in ShareFolderItems ) {
 					if ( (string) item.Header == "PHOTO" )
 						item.Items.Add( " " );
 				}
 			}
-			tempInt = 0;
+			itemCount = 0;
 			foreach ( ShareFolderItem item in ShareFolderItems ) {
 				if ( (string) item.Header == "MUSIC" )
-					tempInt = item.Items.Count;
+					itemCount = item.Items.Count;
 			}
-			if ( tempInt == 0 ) {
+			if ( itemCount == 0 ) {
 				foreach ( ShareFolderItem item in ShareFolderItems ) {
 					if ( (string) item.Header == "MUSIC" )
 						item.Items.Add( " " );
 				}
 			}
-			tempInt = 0;
+			itemCount = 0;
 			foreach ( ShareFolderItem item in ShareFolderItems ) {
 				if ( (string) item.Header == "Recorded TV" )
-					tempInt = item.Items.Count;
+					itemCount = item.Items.Count;
 			}
-			if ( tempInt == 0 ) {
+			if ( itemCount == 0 ) {
 				foreach ( ShareFolderItem item in ShareFolderItems ) {
 					if ( (string) item.Header == "Recorded TV" )
 						item.Items.Add( " " );
@@ -779,12 +779,12 @@ namespace Evravel.ViewModels {
 		}
 
 		public void RendererAdded( Renderer renderer ) {
-			RendererItem temp = new RendererItem( RendererListManager.Instance.DmrNickName( renderer.ModelName, renderer.Name ),
+			RendererItem rendererItem = new RendererItem( RendererListManager.Instance.DmrNickName( renderer.ModelName, renderer.Name ),
 												  renderer.Name, renderer.UniqueDeviceName,
 												  true, String.Empty, String.Empty, Helper.GetMacAddress( renderer.IPAddress.ToString() ),
 												  renderer.ModelName );
-			if ( RendererListManager.Instance.AddRendererItem( temp ) )
-				DmrItemList.Add( RendererListManager.Instance.GetRendererItem( temp.MacAddress ) );
+			if ( RendererListManager.Instance.AddRendererItem( rendererItem ) )
+				DmrItemList.Add( RendererListManager.Instance.GetRendererItem( rendererItem.MacAddress ) );
 			this.ConnectALLState = ConnectStatus( true );
 			this.DisConnectALLState = ConnectStatus( false );
 		}
@@ -894,9 +894,9 @@ namespace Evravel.ViewModels {
 			string wPath = Strings.Space( 128 );
 
 			sPath = "";
-			int tmpInt = GetSystemWow64Directory( wPath, 128 );
-			if ( tmpInt != 0 ) {
-				sPath = wPath.Substring( 0, tmpInt );
+			int length = GetSystemWow64Directory( wPath, 128 );
+			if ( length != 0 ) {
+				sPath = wPath.Substring( 0, length );
 			}
 			return sPath;
 		}
@@ -916,13 +916,13 @@ namespace Evravel.ViewModels {
 			}
 
 			if ( ret == "" && Win_SysWOWdir() != "" ) {
-				string tmpStr = Path.GetFullPath( ".\\MFUtility64.exe" );
+				string utilityPath = Path.GetFullPath( ".\\MFUtility64.exe" );
 
-				if ( File.Exists( tmpStr ) ) {
+				if ( File.Exists( utilityPath ) ) {
 
 					if ( !File.Exists( this.SharingInfoPath ) ) {
 						System.Diagnostics.Process proc = new System.Diagnostics.Process();
-						proc.StartInfo.FileName = tmpStr;
+						proc.StartInfo.FileName = utilityPath;
 						proc.StartInfo.Arguments = "sharinginfo";
 						proc.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
 						proc.Start();
@@ -941,8 +941,8 @@ namespace Evravel.ViewModels {
 				doc.Load( dmrListPath );
 				node = doc.SelectSingleNode( "//DMRList/DMR[@MacAddress='" + sMac + "']" );
 				if ( node != null ) {
-					String tetss = node.Attributes["SharingStatus"].Value;
-					if ( tetss.ToUpperInvariant() == "TRUE" ) {
+					String sharingStatus = node.Attributes["SharingStatus"].Value;
+					if ( sharingStatus.ToUpperInvariant() == "TRUE" ) {
 						ret = "1";
 					}
 					else {
@@ -1193,12 +1193,12 @@ namespace Evravel.ViewModels {
 
 					SharingService ss = new SharingService();
 
-					int tempInt = 0;
+					int unsharedCount = 0;
 					foreach ( RendererItem item in DmrItemList ) {
 						if ( item.SharingStatus == false )
-							tempInt++;
+							unsharedCount++;
 					}
-					if ( tempInt == DmrItemList.Count ) {
+					if ( unsharedCount == DmrItemList.Count ) {
 						foreach ( RendererItem item in DmrItemList ) {
 							ThreadPool.QueueUserWorkItem( new WaitCallback( this.SetShareService ), item );
 						}
@@ -1343,8 +1343,8 @@ namespace Evravel.ViewModels {
 				for ( int i = 0; i < strIPs.AddressList.Length; i++ ) {
 					strAddressArray[i] = strIPs.AddressList[i].ToString(); // 배열에 IP정보를 가져옴 
 				}
-				IPAddress tempIP = IPAddress.Parse( strAddressArray.GetValue( 0 ).ToString() );
-				macAdress = Helper.GetMacAddress( tempIP.ToString() );
+				IPAddress hostAddress = IPAddress.Parse( strAddressArray.GetValue( 0 ).ToString() );
+				macAdress = Helper.GetMacAddress( hostAddress.ToString() );
 
 
 			} catch( Exception ) {
