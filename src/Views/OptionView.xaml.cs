@@ -456,30 +456,30 @@ namespace Evravel.Views
             // DMR 상태 체크
             try
             {
-                object SNO;
-                string GetValue = "";
+                object lastNetwork;
+                string preferredValue = "";
                 RegistryKey regKey = Registry.CurrentUser;
 
                 try
                 {
                     // DMR은 시스템 기본 안쪽에 GUID가 포함되어 있음
                     regKey = regKey.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings\\Wpad", false);
-                    SNO = regKey.GetValue("WpadLastNetwork");
+                    lastNetwork = regKey.GetValue("WpadLastNetwork");
                     regKey.Close();
                     regKey = Registry.CurrentUser;
                     regKey = regKey.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences\\DMR\\PreferredNetworks", false);
-                    GetValue = regKey.GetValue(SNO.ToString(), "0").ToString();
+                    preferredValue = regKey.GetValue(lastNetwork.ToString(), "0").ToString();
                 }
                 catch (Exception)
                 {
-                    GetValue = "0";
+                    preferredValue = "0";
                 }
                 finally
                 {
                     if (regKey != null) regKey.Close();
                 }
 
-                if (GetValue == "1")
+                if (preferredValue == "1")
                 {
                     SetDMRStute.Text = Properties.Resources.resource_str_WiO_Set.ToString();
                     SetDMRStute.Foreground = new SolidColorBrush(FontColor_Set);
@@ -497,27 +497,27 @@ namespace Evravel.Views
             try
             {
                 RegistryKey regKey = Registry.CurrentUser;
-                string GetValue = "";
-                string GetValue2 = "";
+                string samiFilesEnabled = "";
+                string showCaptions = "";
 
                 try
                 {
                     regKey = regKey.OpenSubKey("Software\\Microsoft\\MediaPlayer\\Preferences", false);
-                    GetValue = regKey.GetValue("LocalSAMIFilesEnabled", "0").ToString();
-                    GetValue2 = regKey.GetValue("ShowCaptions", "0").ToString();
+                    samiFilesEnabled = regKey.GetValue("LocalSAMIFilesEnabled", "0").ToString();
+                    showCaptions = regKey.GetValue("ShowCaptions", "0").ToString();
 
                 }
                 catch (Exception)
                 {
-                    GetValue = "0";
-                    GetValue2 = "0";
+                    samiFilesEnabled = "0";
+                    showCaptions = "0";
                 }
                 finally
                 {
                     if (regKey != null) regKey.Close();
                 }
 
-                if ((GetValue == "1") && (GetValue2 == "1") && (hg.IsMember() == true))
+                if ((samiFilesEnabled == "1") && (showCaptions == "1") && (hg.IsMember() == true))
                 {
                     SetSTStute.Text = Properties.Resources.resource_str_WiO_Set.ToString();
                     SetSTStute.Foreground = new SolidColorBrush(FontColor_Set);
@@ -698,17 +698,17 @@ namespace Evravel.Views
         private void LoadingClose()
         {
             WindowCollection col = Application.Current.Windows;
-            Window prt = new Window();
+            Window loadingWindow = new Window();
             foreach (Window win in col)
             {
                 if (win is Loading)
                 {
-                    prt = win as Loading;
+                    loadingWindow = win as Loading;
                 }
             }
-            if (prt != null)
+            if (loadingWindow != null)
             {
-                prt.Close();
+                loadingWindow.Close();
             }
         }
 
