@@ -41,7 +41,6 @@ namespace Evravel.Views
 
             //테스트 임시 추가
             FileLogger.Instance.Log(LogLevel.Information, "TestLogOptionView Start");
-            //디버그 시 에러가0 나는 경우가 많아서 지운 후 다시 지음
             InitializeComponent();
             
 
