@@ -489,15 +489,15 @@ namespace Evravel
                 gridView = MusicGridView as System.Windows.Controls.GridView;
             }
 
-            Boolean flg = true;
+            Boolean isFirstNarrowColumn = true;
             for (int i = 0; i < gridView.Columns.Count; i++)
             {
                 if (gridView.Columns[i].Width == 10)
                 {
-                    if (flg)
+                    if (isFirstNarrowColumn)
                     {
                         gridView.Columns.Move(0, i);
-                        flg = false;
+                        isFirstNarrowColumn = false;
                     }
                     else
                     {
@@ -1049,9 +1049,9 @@ namespace Evravel
                     ContentCollectionView.SortDescriptions.Clear();
 
 
-                    string msgStr = SortText(msg);
-                    ContentCollectionView.SortDescriptions.Add(new SortDescription(msgStr, Direction));
-                    if (msgStr.Equals("FrameSize"))
+                    string sortProperty = SortText(msg);
+                    ContentCollectionView.SortDescriptions.Add(new SortDescription(sortProperty, Direction));
+                    if (sortProperty.Equals("FrameSize"))
                     {
                         ContentCollectionView.SortDescriptions.Add(new SortDescription("FrameSize2", Direction));
                     }
