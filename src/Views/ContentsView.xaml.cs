@@ -448,7 +448,7 @@ namespace Evravel.Views
 
             if (hitObj != null)
             {
-                hitResult = (ListViewItem)(hitObj);
+                hitResult = hitObj;
 
                 return HitTestFilterBehavior.Stop;
             }
