@@ -332,7 +332,7 @@ namespace Evravel.Views
             {
                 MenuItem selectedMenu = e.OriginalSource as MenuItem;
 
-                // Add the all selected conontents into musicContainers object.
+                // Add all the selected contents into the contents collection.
                 ObservableCollection<LibraryContainer> contents = new ObservableCollection<LibraryContainer>();
 
                 foreach (LibraryContainer content in lvContentsArea.SelectedItems)
