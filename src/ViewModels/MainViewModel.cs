@@ -1560,8 +1560,7 @@ namespace Evravel.ViewModels
         public void SetError(StandardError eCode)
         {
             var errorMessage = (string)ResourceDictionaryUtil.Resources["ErrorText_Generic"];
-            var eValue = eCode;
-            switch (eValue)
+            switch (eCode)
             {
                 case StandardError.SEC_TGTERROR_Play_Failed:
                     errorMessage = (string)ResourceDictionaryUtil.Resources["ErrorText_Play"];
