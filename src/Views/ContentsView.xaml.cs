@@ -220,7 +220,7 @@ namespace Evravel.Views
 
             Point mouseUpPoint = Mouse.GetPosition(lvContentsArea);
 
-            VisualTreeHelper.HitTest(lvContentsArea, new HitTestFilterCallback(ListViewHitTestFilter1),
+            VisualTreeHelper.HitTest(lvContentsArea, new HitTestFilterCallback(ItemUnderPointHitTestFilter),
                  new HitTestResultCallback(ListViewHitTestResult), new PointHitTestParameters(mouseUpPoint));
 
             ListView theListView = (ListView)sender;
@@ -442,7 +442,7 @@ namespace Evravel.Views
             }
         }
 
-        public HitTestFilterBehavior ListViewHitTestFilter1(DependencyObject o)
+        public HitTestFilterBehavior ItemUnderPointHitTestFilter(DependencyObject o)
         {
             ListViewItem hitObj = o as ListViewItem;
 
@@ -458,7 +458,7 @@ namespace Evravel.Views
 
         }
 
-        public HitTestFilterBehavior ListViewHitTestFilter2(DependencyObject o)
+        public HitTestFilterBehavior SelectItemHitTestFilter(DependencyObject o)
         {
             ListViewItem hitObj = o as ListViewItem;
 
@@ -475,7 +475,7 @@ namespace Evravel.Views
 
         }
 
-        public HitTestFilterBehavior ListViewHitTestFilter3(DependencyObject o)
+        public HitTestFilterBehavior DeselectItemHitTestFilter(DependencyObject o)
         {
             ListViewItem hitObj = o as ListViewItem;
 
@@ -594,12 +594,12 @@ namespace Evravel.Views
 
             if (!cb.IsChecked.Value)
             {
-                VisualTreeHelper.HitTest(lv, new HitTestFilterCallback(ListViewHitTestFilter2),
+                VisualTreeHelper.HitTest(lv, new HitTestFilterCallback(SelectItemHitTestFilter),
                  new HitTestResultCallback(ListViewHitTestResult), new GeometryHitTestParameters(hitTestArea));
             }
             else
             {
-                VisualTreeHelper.HitTest(lv, new HitTestFilterCallback(ListViewHitTestFilter3),
+                VisualTreeHelper.HitTest(lv, new HitTestFilterCallback(DeselectItemHitTestFilter),
                     new HitTestResultCallback(ListViewHitTestResult), new GeometryHitTestParameters(hitTestArea));
             }
 

@@ -194,11 +194,11 @@ namespace Evravel.Views
 
             if (cb.IsChecked.Value == false)
             {
-                VisualTreeHelper.HitTest(lv, ListViewHitTestFilter2, ListViewHitTestResult, new GeometryHitTestParameters(rg));
+                VisualTreeHelper.HitTest(lv, SelectItemHitTestFilter, ListViewHitTestResult, new GeometryHitTestParameters(rg));
             }
             else
             {
-                VisualTreeHelper.HitTest(lv, ListViewHitTestFilter3, ListViewHitTestResult, new GeometryHitTestParameters(rg));
+                VisualTreeHelper.HitTest(lv, DeselectItemHitTestFilter, ListViewHitTestResult, new GeometryHitTestParameters(rg));
             }
         }
 
@@ -217,7 +217,7 @@ namespace Evravel.Views
             }
         }
 
-        public HitTestFilterBehavior ListViewHitTestFilter2(DependencyObject o)
+        public HitTestFilterBehavior SelectItemHitTestFilter(DependencyObject o)
         {
             ListViewItem p = o as ListViewItem;
             if (p != null)
@@ -228,7 +228,7 @@ namespace Evravel.Views
             return HitTestFilterBehavior.ContinueSkipSelf;
         }
 
-        public HitTestFilterBehavior ListViewHitTestFilter3(DependencyObject o)
+        public HitTestFilterBehavior DeselectItemHitTestFilter(DependencyObject o)
         {
             ListViewItem p = o as ListViewItem;
             if (p != null)
