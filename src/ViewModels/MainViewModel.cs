@@ -1600,11 +1600,11 @@ namespace Evravel.ViewModels
             }
         }
                 
-        public void PlaySound(System.IO.Stream path)
+        public void PlaySound(System.IO.Stream stream)
         {
             try
             {                                
-                SoundPlayer simpleSound = new SoundPlayer(path);
+                SoundPlayer simpleSound = new SoundPlayer(stream);
                 simpleSound.Play();                              
             }
             catch (Exception e)
